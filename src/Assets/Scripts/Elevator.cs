@@ -15,6 +15,8 @@ public class Elevator : MonoBehaviour
     void Start()
     {
         player = FindObjectOfType<PlayerController>();
+        low = transform.position.y;
+        high = transform.Find("Top").position.y;
     }
 
     void Update()

@@ -42,6 +42,19 @@ public class Shop : MonoBehaviour
     }
     public void Buy()
     {
+        if (index >= levels.Length)
+        {
+            UpgradeFeatures[] extras = new UpgradeFeatures[3]{items.emp, items.healthRefill, items.ammoRefill};
+            if (save.upgrades.money >= extras[index - levels.Length].price)
+            {
+                save.upgrades.money -= extras[index - levels.Length].price;
+                if (index == 6) { save.upgrades.emps++; }
+                else if (index == 7) { player.Health(player.stats.current.health - player.health.value); }
+                else { player.Ammo(player.maxAmmo - player.ammo.value); }
+            }
+            save.SaveData();
+            return;
+        }
         if(levels[index].currentLevel < levels[index].maxLevel && save.upgrades.money >= levels[index].feat.price)
         {
             save.upgrades.money -= levels[index].feat.price;

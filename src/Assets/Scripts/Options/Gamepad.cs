@@ -25,6 +25,12 @@ public class Gamepad : MonoBehaviour {
                     keys[keyIndex].transform.GetChild(0).GetComponent<Text>().text = key.ToString();
                     keys[keyIndex].color = nuetral;
                     isSelect = false;
+                    switch (keyIndex) {
+                        case 0: save.controllers.gamepad.gadget = key; break;
+                        case 1: save.controllers.gamepad.jump = key; break;
+                        case 2: save.controllers.gamepad.fire = key; break;
+                        case 3: save.controllers.gamepad.player = key; break;
+                    }
                     save.SaveData();
 
                 }

@@ -51,13 +51,19 @@ public class InfoEnemy : MonoBehaviour {
         else {
 
             Enclosure(fade,shade,solid);
+            infoText = new string[] { none, none, none, none, none, none, none, none, indexCounter };
         }
 
         for (int i = 0;i < botInfo.Length; i++) {
 
             if (i <= 5) {
+                botInfo[i].text = powers[i] + ": " + infoText[i];
             }
             else if (i == 6) {
+                botInfo[i].text = infoText[i];
+            }
+            else {
+                botInfo[i].text = infoText[i];
             }
         }
 

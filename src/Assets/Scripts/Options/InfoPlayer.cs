@@ -68,9 +68,13 @@ public class InfoPlayer : MonoBehaviour {
             playerIndex = actionText.Length - 1;
         }
         abilityIcon.sprite = info[save.world].players[playerIndex].ability;
+        PlayerInfoAssets page = info[save.world].players[playerIndex];
+        playerIcon.sprite = (save.player == 0) ? page.dan : page.mec;
+        Captions(string.Format(actionText[playerIndex], buttons), 1, 1, 1, 1, 1);
         abilityIcon.enabled = FindObjectOfType<PlayerUI>().gadEnabled;
         if (!save.gad[save.world].isGad) {
             if (playerIndex == 0) {
+                Captions(abilities[save.world], 0.4f, 1, 0.4f, 0.4f, 1);
             }
         } else if (save.gad[save.world].isGad) {
             if (playerIndex == 0) {
@@ -84,6 +88,7 @@ public class InfoPlayer : MonoBehaviour {
         }
 
         for (int i = 0; i < powerLevel.Length; i++) {
+            powerLevel[i].text = buttons[i];
         }
     }
 
@@ -97,5 +102,13 @@ public class InfoPlayer : MonoBehaviour {
     }
 
     private void SetController() {
+        KeyboardKeys k = save.controllers.keyboard;
+        GameboardKeys g = save.controllers.gamepad;
+        string[][] names = new string[][] {
+            new string[] { "Up", "Down", "Left", "Right", "Gadget", "Jump", "Fire" },
+            new string[] { k.up.ToString(), k.down.ToString(), k.left.ToString(), k.right.ToString(), k.gadget.ToString(), k.jump.ToString(), k.fire.ToString() },
+            new string[] { "Stick Up", "Stick Down", "Stick Left", "Stick Right", g.gadget.ToString(), g.jump.ToString(), g.fire.ToString() }
+        };
+        buttons = names[(int)save.controllers.contType];
     }
 }

@@ -28,8 +28,13 @@ public class Keyboard : MonoBehaviour {
     }
         
     private void KeyCheck() {
+        KeyboardKeys k = save.controllers.keyboard;
+        KeyCode[] keys = new KeyCode[] { k.up, k.down, k.left, k.right, k.gadget, k.jump, k.fire, k.player };
 
         for (int i = 0; i < contBtns.Length; i++) {
+            if (!iskeyChange) {
+                contBtns[i].GetComponent<Image>().color = Input.GetKey(keys[i]) ? highlight : nuetral;
+            }
         }
 
     }
@@ -55,6 +60,15 @@ public class Keyboard : MonoBehaviour {
     }
 
     public void Direction (int next) {
+        KeyCode[][] combos = new KeyCode[][] {
+            new KeyCode[] { KeyCode.W, KeyCode.S, KeyCode.A, KeyCode.D },
+            new KeyCode[] { KeyCode.I, KeyCode.K, KeyCode.J, KeyCode.L },
+            new KeyCode[] { KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.RightArrow }
+        };
+        int combo = ((int)save.controllers.keyboard.keyCombo + next + combos.Length) % combos.Length;
+        save.controllers.keyboard.keyCombo = (KeyCombo)combo;
+        KeyCode[] keys = combos[combo];
+        DirectionKeys(keys[0], keys[1], keys[2], keys[3], (KeyCombo)combo == KeyCombo.Arrows);
     }
 
     private void DirectionKeys (KeyCode up, KeyCode down, KeyCode left, KeyCode right, bool isArrow) {
@@ -90,6 +104,21 @@ public class Keyboard : MonoBehaviour {
     }
 
     private void SetKey (int index, KeyCode key, Color state) {
+        switch (index) {
+            case 0: save.controllers.keyboard.up = key; break;
+            case 1: save.controllers.keyboard.down = key; break;
+            case 2: save.controllers.keyboard.left = key; break;
+            case 3: save.controllers.keyboard.right = key; break;
+            case 4: save.controllers.keyboard.gadget = key; break;
+            case 5: save.controllers.keyboard.jump = key; break;
+            case 6: save.controllers.keyboard.fire = key; break;
+            case 7: save.controllers.keyboard.player = key; break;
+        }
+        contBtns[index].transform.GetChild(0).GetComponent<Text>().text = key.ToString();
+        contBtns[index].GetComponent<Image>().color = state;
+        iskeyChange = false;
+        notify.NotifyRelease();
+        save.SaveData();
     }
 
     public void Default () {

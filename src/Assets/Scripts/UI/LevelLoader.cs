@@ -41,7 +41,7 @@ public class LevelLoader : MonoBehaviour
     }
 
     public void SetLevel (int level) {
-        Level("World" + 0.ToString() + "Level" + level.ToString(), 1, 0);
+        Level("World" + save.world.ToString() + "Level" + level.ToString(), 1, 0);
     }
 
     private void Level (string name, int dir, float a) {

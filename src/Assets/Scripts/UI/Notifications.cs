@@ -37,7 +37,7 @@ public class Notifications : MonoBehaviour {
         active = true;
         isTimer = hasTimer;
         timer = 0;
-        if (!save.sound) {
+        if (save.sound) {
             GetComponent<AudioSource>().clip = clip;
             GetComponent<AudioSource>().Play();
         }
