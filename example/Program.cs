@@ -24,7 +24,7 @@ public static class Program
             }
             catch (Exception e)
             {
-                Console.WriteLine("error: " + (e.InnerException ?? e));
+                Console.WriteLine("error: " + (e.InnerException ?? e).Message);
             }
         }
     }
@@ -36,6 +36,7 @@ public static class Program
         foreach (KeyCode key in Enum.GetValues(typeof(KeyCode))) { Input.Release(key); }
         Engine.build = Scenes.Build;
         Engine.Open(scene);
+        Engine.Frame();
         return Status();
     }
 

@@ -16,7 +16,6 @@ public abstract class Game
     {
         UnityEngine.Random.InitState(7);
         Program.Begin(scene, folder);
-        Do("frames 1");
         if (play) { Do("down Escape", "frames 1", "up Escape", "frames 1"); }
     }
 

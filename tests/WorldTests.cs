@@ -22,8 +22,11 @@ public class WorldTests : Game
         Do("frames 30");
         Assert.Equal(90, Player.health.value);
         Hold("LeftArrow", 1);
+        Hold("UpArrow", 1);
+        Hold("RightArrow", 1);
         Do("frames 30");
-        Assert.Equal(25, Player.ammo.value);
+        Assert.Equal(100, Player.health.value);
+        Assert.Equal(30, Player.ammo.value);
         Player old = Player;
         for (int i = 0; i < 10; i++) { Hold("DownArrow", 1); }
         Do("frames 400");
@@ -78,7 +81,7 @@ public class WorldTests : Game
     {
         Start();
         Do("down H", "frames 20", "up H", "frames 200");
-        PickUps money = All<PickUps>().Where(p => p.pickup.type == PickupType.Money).OrderBy(p => Mathf.Abs(p.transform.position.x)).First();
+        PickUps money = All<PickUps>().Where(p => p.pickup.type == PickupType.Money).OrderBy(p => System.Math.Abs(p.transform.position.x)).First();
         int before = Save.upgrades.money;
         Walk(money.transform.position.x);
         Assert.False(money);
@@ -136,7 +139,30 @@ public class WorldTests : Game
         Do("frames 700");
         Hold("H", 100);
         Assert.Null(Get<EnemyHealth>());
-        Assert.Equal(4, All<PickUps>().Count(p => p.transform.position.x > 12));
+        Assert.Equal(12, All<PickUps>().Length);
+    }
+
+    [Fact]
+    public void EnemyShotTakesItsPowerAndPops()
+    {
+        Start();
+        while (!Get<EnemyAmmo>()) { Do("frames 1"); }
+        EnemyAmmo shot = Get<EnemyAmmo>();
+        while (Player.health.value == 100) { Do("frames 1"); }
+        Do("frames 10");
+        Assert.Equal(95, Player.health.value);
+        Assert.False(shot);
+    }
+
+    [Fact]
+    public void PickupKindIsDrawnByLikelihood()
+    {
+        Start();
+        PickUps prefab = Save.pickUp.GetComponent<PickUps>();
+        prefab.pickUps.silver.likelyhood = prefab.pickUps.gold.likelyhood = prefab.pickUps.emerald.likelyhood = 0;
+        prefab.pickUps.ruby.likelyhood = prefab.pickUps.diamond.likelyhood = prefab.pickUps.health.likelyhood = 0;
+        Do("down H", "frames 20", "up H");
+        Assert.All(All<PickUps>(), p => Assert.Equal(PickupType.Ammo, p.pickup.type));
     }
 
     [Fact]
@@ -149,9 +175,9 @@ public class WorldTests : Game
         Do("frames 30");
         Assert.InRange(cam.position.x, 9.9f, 10.2f);
         Assert.True(far.position.x > 0);
-        Walk(-12);
+        Walk(-25);
         Do("frames 30");
-        Assert.InRange(cam.position.x, -12.2f, -11.9f);
+        Assert.Equal(-20, cam.position.x);
         Do("down H", "frames 3");
         Assert.NotEqual(0, cam.GetChild(0).localPosition.x);
     }

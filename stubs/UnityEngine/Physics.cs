@@ -99,7 +99,7 @@ namespace UnityEngine
                 Rigidbody2D carrier = solid.GetComponent<Rigidbody2D>();
                 float face = solid.transform.position.y + down * solid.half.y, shift = carrier && carrier.bodyType == RigidbodyType2D.Kinematic ? carrier.moved.y : 0;
                 bool above = Math.Abs(at.x - solid.transform.position.x) < own.half.x + solid.half.x;
-                if (above && (solid == resting || down * (before.y - down * own.half.y - face + shift) >= -0.01f) && down * (at.y - down * own.half.y - face) < 0)
+                if (above && down * (before.y - down * own.half.y - face + shift) >= (solid == resting ? -0.1f : -0.01f) && down * (at.y - down * own.half.y - face) < 0)
                 {
                     float slide = Math.Max(Math.Abs(body.velocity.x) - 0.4f * 9.81f * Math.Abs(body.gravityScale) * Time.deltaTime, 0);
                     body.transform.position = new Vector3(at.x, face + down * own.half.y, at.z);
