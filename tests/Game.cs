@@ -26,6 +26,12 @@ public abstract class Game
         return status;
     }
 
+    protected void Until(Func<bool> done)
+    {
+        for (int i = 0; i < 3000 && !done(); i++) { Do("frames 1"); }
+        Assert.True(done());
+    }
+
     protected void Hold(string key, int frames) => Do("down " + key, "frames " + frames, "up " + key, "frames 1");
 
     protected static T Get<T>() where T : Component => UnityEngine.Object.FindObjectOfType<T>();

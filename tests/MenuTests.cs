@@ -29,8 +29,8 @@ public class MenuTests : Game
         Save.upgrades.money = 40;
         Do("click Shop.Select 6", "click Shop.Buy");
         Assert.False(Saved("music").GetBoolean());
-        Do("click LevelLoader.Menu", "frames 20", "click LevelLoader.SetLevel 2", "frames 20");
-        Assert.StartsWith("World0Level2", Do("frames 1"));
+        Do("click LevelLoader.SetWorld 3", "click LevelLoader.Menu", "frames 20", "click LevelLoader.SetLevel 2", "frames 20");
+        Assert.StartsWith("World3Level2", Do("frames 1"));
         Assert.False(Save.music);
         Assert.Equal(KeyCode.L, Save.controllers.keyboard.jump);
         Assert.Equal(new Upgrades { money = 20, emps = 4 }, Save.upgrades);

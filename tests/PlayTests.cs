@@ -88,7 +88,7 @@ public class PlayTests : Game
         Assert.Equal(2, Save.upgrades.emps);
         Assert.Equal(2, Saved("upgrades").GetProperty("emps").GetInt32());
         Assert.Single(All<EMP>());
-        while (Get<EMP>()) { Do("frames 1"); }
+        Until(() => !Get<EMP>());
         Vector3 size = Get<EmpField>().transform.localScale;
         Do("frames 5");
         Assert.True(Get<EmpField>().transform.localScale.x > size.x);

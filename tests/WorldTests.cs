@@ -8,7 +8,7 @@ public class WorldTests : Game
     {
         string key = x > Player.transform.position.x ? "D" : "A";
         Do("down " + key);
-        while (Mathf.Clamp(x - Player.transform.position.x, -0.1f, 0.1f) * (key == "D" ? 1 : -1) > 0.05f) { Do("frames 1"); }
+        Until(() => (x - Player.transform.position.x) * (key == "D" ? 1 : -1) <= 0.05f);
         Do("up " + key, "frames 1");
     }
 
@@ -121,7 +121,7 @@ public class WorldTests : Game
         Do("frames 100");
         Assert.True(enemy.transform.position.x < 60);
         Assert.True(enemy.transform.localScale.x < 0);
-        while (!enemy.inRange) { Do("frames 1"); }
+        Until(() => enemy.inRange);
         Do("frames 60");
         float x = enemy.transform.position.x;
         Do("frames 100");
@@ -146,9 +146,9 @@ public class WorldTests : Game
     public void EnemyShotTakesItsPowerAndPops()
     {
         Start();
-        while (!Get<EnemyAmmo>()) { Do("frames 1"); }
+        Until(() => Get<EnemyAmmo>());
         EnemyAmmo shot = Get<EnemyAmmo>();
-        while (Player.health.value == 100) { Do("frames 1"); }
+        Until(() => Player.health.value < 100);
         Do("frames 10");
         Assert.Equal(95, Player.health.value);
         Assert.False(shot);
