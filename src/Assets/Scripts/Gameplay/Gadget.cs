@@ -6,7 +6,7 @@ public abstract class Gadget : MonoBehaviour
     protected Player player;
     protected bool active;
 
-    protected virtual void Start()
+    protected void Start()
     {
         PUI = FindObjectOfType<PlayerUI>();
         player = FindObjectOfType<Player>();
