@@ -154,7 +154,7 @@ public static class Scenes
         Ui<Image>(Ui<Image>(enclose, "Player").transform, "EMP");
         Ui<Image>(enclose, "Ability");
         foreach (string b in new[] { "Enemies", "Player", "Misc", "Back" }) { Ui<Image>(info, "Buttons/" + b); }
-        infoPanel.GetComponent<InfoEnemy>().bots = bots.Select(b => new Bots { Enemies = b, icon = Art(b.name), ability = "Fires " + b.GetComponent<EnemyShooting>().weapon }).ToArray();
+        infoPanel.GetComponent<InfoEnemy>().bots = bots.Select(b => new Bots { Enemies = b, icon = Art(b.name), ability = b.name.Replace("bot", "") }).ToArray();
         InfoPlayer infoPlayer = infoPanel.GetComponent<InfoPlayer>();
         string[] pages = { "Gadget", "Run", "Jump", "Point", "Fire", "Shoot down", "Switch", "EMP" };
         infoPlayer.info = PerWorld(w => new InfoAssets { players = pages.Select(p => new PlayerInfoAssets { dan = Art("dan " + p), mec = Art("mec " + p), ability = Art("ability" + w) }).ToArray(),
