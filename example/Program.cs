@@ -12,6 +12,7 @@ public static class Program
 {
     public static void Main(string[] args)
     {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".danandmec");
         Directory.CreateDirectory(folder);
         Console.WriteLine(Begin(args.Length > 0 ? args[0] : "MainMenu", folder));

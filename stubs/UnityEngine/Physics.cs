@@ -76,8 +76,7 @@ namespace UnityEngine
             foreach (Rigidbody2D body in bodies.Where(b => b.bodyType == RigidbodyType2D.Dynamic))
             {
                 Collider2D resting = body.ground;
-                Rigidbody2D carrier = resting ? resting.GetComponent<Rigidbody2D>() : null;
-                if (carrier && carrier.bodyType == RigidbodyType2D.Kinematic) { body.transform.position += (Vector3)carrier.moved; }
+                body.transform.position += (Vector3)Moved(resting);
                 body.ground = null;
                 body.velocity += new Vector2(0, -9.81f * body.gravityScale * dt);
                 Vector3 before = body.transform.position;
@@ -85,6 +84,13 @@ namespace UnityEngine
                 Land(body, before, resting, colliders);
             }
             Contacts(colliders);
+        }
+
+        // how far a kinematic body moved the collider in this step
+        static Vector2 Moved(Collider2D collider)
+        {
+            Rigidbody2D body = collider ? collider.GetComponent<Rigidbody2D>() : null;
+            return body && body.bodyType == RigidbodyType2D.Kinematic ? body.moved : new Vector2(0, 0);
         }
 
         // a dynamic body that comes down (the way its gravity pulls) onto a solid, or rested on it, rests on it and slows by friction
@@ -96,8 +102,7 @@ namespace UnityEngine
             foreach (Collider2D solid in colliders.Where(c => !c.isTrigger && !IsDynamic(c.gameObject)))
             {
                 Vector3 at = body.transform.position;
-                Rigidbody2D carrier = solid.GetComponent<Rigidbody2D>();
-                float face = solid.transform.position.y + down * solid.half.y, shift = carrier && carrier.bodyType == RigidbodyType2D.Kinematic ? carrier.moved.y : 0;
+                float face = solid.transform.position.y + down * solid.half.y, shift = Moved(solid).y;
                 bool above = Math.Abs(at.x - solid.transform.position.x) < own.half.x + solid.half.x;
                 if (above && down * (before.y - down * own.half.y - face + shift) >= (solid == resting ? -0.1f : -0.01f) && down * (at.y - down * own.half.y - face) < 0)
                 {
