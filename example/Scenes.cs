@@ -174,11 +174,15 @@ public static class Scenes
         Ui<Text>(hud.transform, "Head/Money/Value");
         Ui<Text>(hud.transform, "Head/EMP/Value");
         Ui<Image>(hud.transform, "Head/Hud/Icon");
-        Func<string, HudAssets> bar = s => new HudAssets { icon = Ui<Image>(hud.transform, "Head/Bars/" + s) };
+        Func<string, HudAssets> bar = s =>
+        {
+            Image icon = Ui<Image>(hud.transform, "Head/Bars/" + s);
+            icon.GetComponent<RectTransform>().sizeDelta = new Vector2(200, 20);
+            return new HudAssets { icon = icon };
+        };
         PUI.gadget = bar("Gadget");
         PUI.health = bar("Health");
         PUI.ammo = bar("Ammo");
-        foreach (HudAssets h in new[] { PUI.gadget, PUI.health, PUI.ammo }) { h.icon.GetComponent<RectTransform>().sizeDelta = new Vector2(200, 20); }
         PUI.gadEnabled = true;
         PUI.ammos = Arts("ammo", 5);
         PUI.assets = PerWorld(w => new PlayerUIAssets { healthFull = new Color(0, 1, 0), dan = new PlayerHud { hud = Art("danHud"), ammoCol = worldColors[w] }, mec = new PlayerHud { hud = Art("mecHud"), ammoCol = Color.white } });
