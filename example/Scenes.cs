@@ -314,7 +314,7 @@ public static class Scenes
             ground.tag = "Ground";
             ground.layer = 8;
         }
-        GameObject death = Solid("DeathZone", 120, -6, 40, 2);
+        GameObject death = Solid("DeathZone", 55, -6, 190, 2);
         death.tag = "Death";
         death.GetComponent<BoxCollider2D>().isTrigger = true;
 

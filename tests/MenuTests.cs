@@ -155,7 +155,8 @@ public class MenuTests : Game
     public void KeyChangeIsCancelledWithEscape()
     {
         Start();
-        Do("click Keyboard.KeyChange 6", "down Escape", "frames 1", "up Escape", "down L", "frames 1", "up L");
+        Do("click Keyboard.KeyChange 6", "down Escape", "frames 1", "up Escape", "down L", "frames 1", "up L", "frames 30");
+        Assert.Equal(35, Get<Notifications>().GetComponent<RectTransform>().anchoredPosition.y, 0);
         Assert.Equal(KeyCode.H, Save.controllers.keyboard.fire);
         Assert.Equal("H", Named("Fire").transform.GetChild(0).GetComponent<Text>().text);
     }

@@ -136,10 +136,11 @@ public class WorldTests : Game
     public void EnemyFallsToShotsIntoPickups()
     {
         Start();
-        Do("frames 700");
-        Hold("H", 100);
-        Assert.Null(Get<EnemyHealth>());
-        Assert.Equal(12, All<PickUps>().Length);
+        Until(() => Get<EnemyShooting>().inRange && Get<EnemyAmmo>());
+        Do("down H");
+        int pickups = 0;
+        Until(() => { if (Get<EnemyHealth>()) { pickups = All<PickUps>().Length; } return !Get<EnemyHealth>(); });
+        Assert.Equal(pickups + 4, All<PickUps>().Length);
     }
 
     [Fact]
@@ -152,6 +153,11 @@ public class WorldTests : Game
         Do("frames 10");
         Assert.Equal(95, Player.health.value);
         Assert.False(shot);
+        Walk(Get<EnemyShooting>().transform.position.x - 1);
+        int health = Player.health.value + Player.health.adVal;
+        Until(() => Player.health.value < health);
+        Do("frames 10");
+        Assert.Equal(health - 5, Player.health.value);
     }
 
     [Fact]

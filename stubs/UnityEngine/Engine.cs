@@ -52,8 +52,20 @@ namespace UnityEngine
             }
             if (method != null && !target.destroyed && target.gameObject.activeInHierarchy)
             {
-                method.Invoke(target, args);
+                try
+                {
+                    method.Invoke(target, args);
+                }
+                catch (TargetInvocationException e)
+                {
+                    Console.Error.WriteLine(e.InnerException);
+                }
             }
+        }
+
+        internal static void Wake(MonoBehaviour script)
+        {
+            if (!script.awake) { script.awake = true; Send(script, "Awake"); }
         }
 
         static void Broadcast(string message)
@@ -68,7 +80,7 @@ namespace UnityEngine
         {
             HashSet<Component> live = new HashSet<Component>(Components());
             List<MonoBehaviour> fresh = created.Where(s => !s.started && live.Contains(s)).ToList();
-            fresh.ForEach(s => Send(s, "Awake"));
+            fresh.ForEach(Wake);
             fresh.ForEach(s => { s.started = true; Send(s, "Start"); });
             created.RemoveAll(s => s.started || s.destroyed);
 

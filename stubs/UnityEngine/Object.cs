@@ -30,6 +30,7 @@ namespace UnityEngine
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             Engine.roots.Add(copy);
+            Engine.Tree(copy).SelectMany(g => g.GetComponents<MonoBehaviour>()).ToList().ForEach(Engine.Wake);
             return copy;
         }
 
@@ -131,12 +132,13 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
+        internal bool awake;
         internal bool started;
         internal List<IEnumerator> routines;
 
         internal override void Fresh()
         {
-            started = false;
+            awake = started = false;
             routines = new List<IEnumerator>();
         }
 

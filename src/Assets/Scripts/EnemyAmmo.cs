@@ -12,7 +12,7 @@ public class EnemyAmmo : MonoBehaviour
     Player player;
     Save save;
 
-    void Start()
+    void Awake()
     {
         player = FindObjectOfType<Player>();
         save = FindObjectOfType<Save>();
@@ -43,7 +43,7 @@ public class EnemyAmmo : MonoBehaviour
         {
             player.Health(-power);
         }
-        if (col.CompareTag("Player") || col.CompareTag("Ground"))
+        if (col.CompareTag("Player") || col.CompareTag("Ground") || col.CompareTag("Weapon"))
         {
             save.Pop(transform, colors[(int)AC], stat.hitSound);
             Destroy(gameObject);

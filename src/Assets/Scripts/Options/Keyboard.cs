@@ -48,6 +48,7 @@ public class Keyboard : MonoBehaviour {
             if (evt.isKey) {
                 if (evt.keyCode == KeyCode.Escape) {
                     KeyRelease();
+                    notify.NotifyRelease();
                     iskeyChange = false;
                 }
                 else {
