@@ -100,6 +100,10 @@ public class GadgetTests : Game
         Assert.True(Player.transform.position.x < x - 2);
         Do("click PlayerUI.Gadget false", "frames 1");
         Assert.False(PUI.gadActive);
+        float rise = 0;
+        Do("down A", "frames 40", "up A", "frames 100", "click PlayerUI.Gadget true", "down J");
+        for (int i = 0; i < 100; i++) { Do("frames 1"); rise = System.Math.Max(rise, Player.GetComponent<Rigidbody2D>().velocity.y); }
+        Assert.True(rise <= Get<PlayerController>().jumpForce);
     }
 
     [Fact]

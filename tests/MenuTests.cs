@@ -145,6 +145,8 @@ public class MenuTests : Game
         Do("up L", "click Keyboard.Direction 2", "frames 1");
         Assert.Equal(KeyCode.UpArrow, Save.controllers.keyboard.up);
         Assert.True(Named("Up").transform.Find("Arrow").gameObject.activeInHierarchy);
+        Hold("DownArrow", 30);
+        Assert.Equal(100, Player.health.value + Player.health.adVal);
         Do("click Keyboard.Direction 2");
         Assert.Equal(KeyCode.K, Save.controllers.keyboard.down);
         Do("click Keyboard.Default");

@@ -101,6 +101,21 @@ public class WorldTests : Game
         Do("down S", "frames 200", "up S", "frames 5");
         Assert.Equal(-0.25f, lift.transform.position.y, 1);
         Assert.Equal(0.5f, Player.transform.position.y, 1);
+        Walk(-3.1f);
+        Do("down A", "frames 1", "up A", "down S", "frames 2", "down H", "frames 2", "up H", "up S");
+        Until(() => !Get<EMP>());
+        Do("down W", "frames 100", "up W");
+        Assert.Equal(-0.25f, lift.transform.position.y, 1);
+        Walk(-3.7f);
+        Do("down S", "frames 2", "down H", "frames 2", "up H", "up S", "frames 20");
+        Walk(-6);
+        Do("down W", "frames 1", "up W");
+        Walk(-3);
+        Do("frames 300");
+        Assert.Equal(4.75f, lift.transform.position.y, 1);
+        Until(() => !Get<EMP>());
+        Do("down S", "frames 100", "up S");
+        Assert.Equal(4.75f, lift.transform.position.y, 1);
     }
 
     [Fact]

@@ -21,7 +21,7 @@ public class Elevator : MonoBehaviour
 
     void Update()
     {
-        if (present)
+        if (present || move)
         {
             if (player.direction.y != 0 && !move)
             {
@@ -48,10 +48,10 @@ public class Elevator : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D col)
     {
-        present = col.CompareTag("Player") ? true : false;
+        present = col.CompareTag("Player") ? true : present;
     }
     void OnTriggerExit2D(Collider2D col)
     {
-        present = col.CompareTag("Player") ? false : true;
+        present = col.CompareTag("Player") ? false : present;
     }
 }

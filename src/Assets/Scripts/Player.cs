@@ -21,6 +21,10 @@ public class Player : MonoBehaviour
 
     void Update()
     {
+        if (save.controllers.keyboard.keyCombo == KeyCombo.Arrows)
+        {
+            return;
+        }
         if (Input.GetKeyDown(KeyCode.UpArrow))
         {
             Health(10);

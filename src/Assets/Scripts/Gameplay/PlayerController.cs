@@ -82,7 +82,7 @@ public class PlayerController : MonoBehaviour {
         if (grounded && jump && !stationary) {
             GetComponent<AudioSource>().Play();
             fireTimer = 1;
-            rb.velocity += Vector2.up * jumpForce;
+            rb.velocity = new Vector2(rb.velocity.x, jumpForce);
         }
     }
     public void Fire(bool active) {
