@@ -146,7 +146,7 @@ public class Shop : MonoBehaviour
                         img.color = (cols[i2]); 
                    }
             }
-            if((int)feats[i1].type == 0) { img.sprite = feats[i1].icons[save.world]; }
+            if(feats[i1].type == ShopItemTypes.None) { img.sprite = feats[i1].icons[save.world]; }
             else { img.sprite = feats[i1].icons[0]; }
         }
     }

@@ -112,7 +112,7 @@ public class Pause : MonoBehaviour {
     }
     private void SetRects() {
 
-        group.buttons.deactive = ((int)save.controllers.contType == 0) && (menu.index == 3 || !ispaused);
+        group.buttons.deactive = (save.controllers.contType == ControllerType.Touchpad) && (menu.index == 3 || !ispaused);
 
         PauseRect[] rects = new PauseRect[] { group.pauseTop,group.pauseBottom,group.playerhud,group.buttons,group.playerSelectHead,group.playerSelection};
         for (int i =0; i < rects.Length; i++) {
